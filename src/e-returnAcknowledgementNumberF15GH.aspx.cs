@@ -40,7 +40,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                 !ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[WebLicense.Access.OTCS15GH18] &&
                 !ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[WebLicense.Access.OTCS15GH17] &&
                 !ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[WebLicense.Access.OTAY1516]
-                || Framework.Common.ConvertToInt(SessionHelper.Current.FinYear) < 2015)
+                || Common.ConvertToInt(SessionHelper.Current.FinYear) < 2015)
             {
                 Response.Redirect("~/Shared/Home.aspx");
             }
@@ -78,10 +78,9 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
             Acknowledgement ackItem = new Acknowledgement();
             bool IsDuplicate = false;
 
-            // Quarter numbers are compared as raw, untrimmed, case-sensitive text. A match between
-            // empty boxes is not counted as a duplicate. Only the first pair that matches decides
-            // the result, so later pairs are not checked once an earlier comparison is true.
-            if (txtQ1AckNo.Text.Equals(txtQ2AckNo.Text) || txtQ1AckNo.Text.Equals(txtQ3AckNo.Text) || txtQ1AckNo.Text.Equals(txtQ4AckNo.Text))
+            // Quarter numbers are compared as raw, untrimmed, case-sensitive text. An empty box
+            // takes no part, so a match between empty boxes is no duplicate and hides no later pair.
+            if (txtQ1AckNo.Text != "" && (txtQ1AckNo.Text.Equals(txtQ2AckNo.Text) || txtQ1AckNo.Text.Equals(txtQ3AckNo.Text) || txtQ1AckNo.Text.Equals(txtQ4AckNo.Text)))
             {
                 if (txtQ1AckNo.Text != "")
                 {
@@ -92,7 +91,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                     IsDuplicate = false;
                 }
             }
-            else if (txtQ2AckNo.Text.Equals(txtQ3AckNo.Text) || txtQ2AckNo.Text.Equals(txtQ4AckNo.Text))
+            else if (txtQ2AckNo.Text != "" && (txtQ2AckNo.Text.Equals(txtQ3AckNo.Text) || txtQ2AckNo.Text.Equals(txtQ4AckNo.Text)))
             {
                 if (txtQ2AckNo.Text != "")
                 {
@@ -103,7 +102,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                     IsDuplicate = false;
                 }
             }
-            else if (txtQ3AckNo.Text.Equals(txtQ4AckNo.Text))
+            else if (txtQ3AckNo.Text != "" && txtQ3AckNo.Text.Equals(txtQ4AckNo.Text))
             {
                 if (txtQ3AckNo.Text != "")
                 {
