@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
-using Jalsano;
-using Mono.Data.Sqlite;
+using Jalsano.TDS.BusinessLayer.Facade;
 using Xunit;
 
 namespace Jalsano.Tests
@@ -156,16 +155,8 @@ namespace Jalsano.Tests
         /// </summary>
         public object Sql(string sql, params object[] values)
         {
-            using (SqliteConnection connection = new SqliteConnection(ConfigurationManager.ConnectionStrings["Jalsano"].ConnectionString))
-            {
-                connection.Open();
-                SqliteCommand command = new SqliteCommand(sql, connection);
-                for (int index = 0; index < values.Length; index++)
-                {
-                    command.Parameters.AddWithValue("@p" + index, values[index]);
-                }
-                return command.ExecuteScalar();
-            }
+            DataTable table = DataAccess.GetDataTable(sql, values);
+            return table.Rows.Count > 0 ? table.Rows[0][0] : null;
         }
 
         public object Run(Func<object> call)
