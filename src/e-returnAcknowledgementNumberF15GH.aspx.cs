@@ -374,8 +374,16 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                 return;
             }
 
+            // A date box that is empty, as it is once the inputs are locked after a save, or holds
+            // no date saves nothing.
+            DateTime revFiledDate = Common.ConvertToDateTime(txtCorrAckDate.Text);
+            if (revFiledDate.Equals(Common.DefaultDate))
+            {
+                return;
+            }
+
             int result = obj.SaveAcknowlegmentDetail(Convert.ToInt32(hdnAckNoRevID.Value), SessionHelper.Current.SelectedBranchID,
-            Convert.ToInt32(lblCorrQuarter.Text.Substring(lblCorrQuarter.Text.Length - 1, 1)), rdbF15G.Checked ? 1 : 2, Convert.ToString(txtCorrAck.Text), Convert.ToDateTime(txtCorrAckDate.Text));
+            Convert.ToInt32(lblCorrQuarter.Text.Substring(lblCorrQuarter.Text.Length - 1, 1)), rdbF15G.Checked ? 1 : 2, Convert.ToString(txtCorrAck.Text), revFiledDate);
 
             // A result of 1 means a new revision was added. Any other positive value means an
             // existing one was updated. Zero or less means the number is already in use.

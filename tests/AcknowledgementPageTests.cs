@@ -124,6 +124,7 @@ namespace Jalsano.Tests
             Assert.Contains("alert('Revise RRR NO. Saved Successfully')", reply.Body);
             Assert.Contains("R3", reply.Body);
             Assert.Contains("disabled", browser.Input("txtCorrAck"));
+            Assert.Equal(200, browser.Click("btnCorrSave").Status);
             Assert.Equal(new DateTime(2016, 9, 5), site.Host.Sql("SELECT RevFiledDate FROM AcknowledgementRevision WHERE RevNum = 'R3' AND QuarterID = 1"));
             browser.Click("txtCorrClose");
             browser.Click("btnCorrQ1");
