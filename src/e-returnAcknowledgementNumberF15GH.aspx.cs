@@ -172,13 +172,12 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                             // finds a row for that quarter.
                             if (hdnQuarter1.Value != string.Empty)
                             {
-                                int junk = txtQ1AckNo.Text.Length;
-                                if (junk.Equals(0))
+                                if (txtQ1AckNo.Text.Length.Equals(0))
                                 {
-                                    Acknowledgement aknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First() as Acknowledgement;
+                                    Acknowledgement acknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First();
                                     // Once a quarter's return has been uploaded, its number cannot
                                     // be cleared. The save is refused and focus goes to that box.
-                                    if (aknowledgement.IsUploaded == true)
+                                    if (acknowledgement.IsUploaded == true)
                                     {
                                         BasePage.ShowAlertMessage("Original RRR No.(PRN) cannot be empty.");
                                         txtQ1AckNo.Focus();
@@ -190,11 +189,10 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                         case 2:
                             if (hdnQuarter2.Value != string.Empty)
                             {
-                                int junk = txtQ2AckNo.Text.Length;
-                                if (junk.Equals(0))
+                                if (txtQ2AckNo.Text.Length.Equals(0))
                                 {
-                                    Acknowledgement aknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First() as Acknowledgement;
-                                    if (aknowledgement.IsUploaded == true)
+                                    Acknowledgement acknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First();
+                                    if (acknowledgement.IsUploaded == true)
                                     {
                                         BasePage.ShowAlertMessage("Original RRR No.(PRN) cannot be empty.");
                                         txtQ2AckNo.Focus();
@@ -206,11 +204,10 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                         case 3:
                             if (hdnQuarter3.Value != string.Empty)
                             {
-                                int junk = txtQ3AckNo.Text.Length;
-                                if (junk.Equals(0))
+                                if (txtQ3AckNo.Text.Length.Equals(0))
                                 {
-                                    Acknowledgement aknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First() as Acknowledgement;
-                                    if (aknowledgement.IsUploaded == true)
+                                    Acknowledgement acknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First();
+                                    if (acknowledgement.IsUploaded == true)
                                     {
                                         BasePage.ShowAlertMessage("Original RRR No.(PRN) cannot be empty.");
                                         txtQ3AckNo.Focus();
@@ -222,11 +219,10 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                         case 4:
                             if (hdnQuarter4.Value != string.Empty)
                             {
-                                int junk = txtQ4AckNo.Text.Length;
-                                if (junk.Equals(0))
+                                if (txtQ4AckNo.Text.Length.Equals(0))
                                 {
-                                    Acknowledgement aknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First() as Acknowledgement;
-                                    if (aknowledgement.IsUploaded == true)
+                                    Acknowledgement acknowledgement = lstAcknowledgment.Where(item => item.QuarterID.Equals(index)).First();
+                                    if (acknowledgement.IsUploaded == true)
                                     {
                                         BasePage.ShowAlertMessage("Original RRR No.(PRN) cannot be empty.");
                                         txtQ4AckNo.Focus();
