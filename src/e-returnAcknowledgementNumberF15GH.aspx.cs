@@ -379,7 +379,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
             }
 
             int result = obj.SaveAcknowlegmentDetail(Convert.ToInt32(hdnAckNoRevID.Value), SessionHelper.Current.SelectedBranchID,
-            Convert.ToInt32(lblCorrQuarter.Text.Substring(lblCorrQuarter.Text.Length - 1, 1)), rdbF15G.Checked ? 1 : 2, Convert.ToString(txtCorrAck.Text), revFiledDate);
+            Convert.ToInt32(lblCorrQuarter.Text.Substring(lblCorrQuarter.Text.Length - 1, 1)), rdbF15G.Checked ? 1 : 2, txtCorrAck.Text, revFiledDate);
 
             // A result of 1 means a new revision was added. Any other positive value means an
             // existing one was updated. Zero or less means the number is already in use.
@@ -415,7 +415,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                 LinkButton btnEdit = (LinkButton)e.Item.FindControl("btnEdit");
                 // CommandArgument holds "id-flag". Editing is allowed only when the part after the
                 // dash is "0". An argument without a dash would fail on strArgument[1].
-                string[] strArgument = ((LinkButton)e.Item.FindControl("btnEdit")).CommandArgument.ToString().Split('-');
+                string[] strArgument = btnEdit.CommandArgument.Split('-');
                 if(strArgument[1].Equals("0"))
                 {
                     btnEdit.Enabled = true;
@@ -500,7 +500,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
         {
             // The multiple-deductor flag comes from the licence. Its true or false value is passed
             // as is.
-            bool isMultipleDdctr = Convert.ToBoolean(ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[WebLicense.Access.ATDSDDCTR] ? 1 : 0);
+            bool isMultipleDdctr = ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[WebLicense.Access.ATDSDDCTR];
             int result = new DeductorFacade().GetDeductorCount(SessionHelper.Current.SelectedBranchID, isMultipleDdctr);
             if (result.Equals(0))
             {
@@ -532,7 +532,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                                 txtQ1AckNo.Enabled = true;
                                 txtQ1AckFiledDate.Enabled = true;
                                 hdnQuarter1.Value = Convert.ToString(lstAcknowledge[index].AckID);
-                                txtQ1AckNo.Text = Convert.ToString(lstAcknowledge[index].RRNO);
+                                txtQ1AckNo.Text = lstAcknowledge[index].RRNO;
                                 hdnQ1RRRNo.Value = lstAcknowledge[index].RRNO;
                                 // The library's default date stands for "not filed" and is shown
                                 // as an empty box.
@@ -542,7 +542,7 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                                 hdnQuarter1EreturnDate.Value = lstAcknowledge[index].EReturnGeneratedDate.ToString("dd/MM/yyyy");
                                 // Corrections are offered only once the quarter has an original
                                 // number.
-                                if (Convert.ToString(lstAcknowledge[index].RRNO) != "")
+                                if (lstAcknowledge[index].RRNO != "")
                                 {
                                     btnCorrQ1.Enabled = true;
                                 }
@@ -566,11 +566,11 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                                 txtQ2AckNo.Enabled = true;
                                 txtQ2AckFiledDate.Enabled = true;
                                 hdnQuarter2.Value = Convert.ToString(lstAcknowledge[index].AckID);
-                                txtQ2AckNo.Text = Convert.ToString(lstAcknowledge[index].RRNO);
+                                txtQ2AckNo.Text = lstAcknowledge[index].RRNO;
                                 hdnQ2RRRNo.Value = lstAcknowledge[index].RRNO;
                                 txtQ2AckFiledDate.Text = lstAcknowledge[index].RRDate != Common.DefaultDate ? lstAcknowledge[index].RRDate.ToString("dd/MM/yyyy") : "";
                                 hdnQuarter2EreturnDate.Value = lstAcknowledge[index].EReturnGeneratedDate.ToString("dd/MM/yyyy");
-                                if (Convert.ToString(lstAcknowledge[index].RRNO) != "")
+                                if (lstAcknowledge[index].RRNO != "")
                                 {
                                     btnCorrQ2.Enabled = true;
                                 }
@@ -594,11 +594,11 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                                 txtQ3AckNo.Enabled = true;
                                 txtQ3AckFiledDate.Enabled = true;
                                 hdnQuarter3.Value = Convert.ToString(lstAcknowledge[index].AckID);
-                                txtQ3AckNo.Text = Convert.ToString(lstAcknowledge[index].RRNO);
+                                txtQ3AckNo.Text = lstAcknowledge[index].RRNO;
                                 hdnQ3RRRNo.Value = lstAcknowledge[index].RRNO;
                                 txtQ3AckFiledDate.Text = lstAcknowledge[index].RRDate != Common.DefaultDate ? lstAcknowledge[index].RRDate.ToString("dd/MM/yyyy") : "";
                                 hdnQuarter3EreturnDate.Value = lstAcknowledge[index].EReturnGeneratedDate.ToString("dd/MM/yyyy");
-                                if (Convert.ToString(lstAcknowledge[index].RRNO) != "")
+                                if (lstAcknowledge[index].RRNO != "")
                                 {
                                     btnCorrQ3.Enabled = true;
                                 }
@@ -622,11 +622,11 @@ public partial class AcknowledgementNumberF15GH_eReturnAcknowledgementNumberF15G
                                 txtQ4AckNo.Enabled = true;
                                 txtQ4AckFiledDate.Enabled = true;
                                 hdnQuarter4.Value = Convert.ToString(lstAcknowledge[index].AckID);
-                                txtQ4AckNo.Text = Convert.ToString(lstAcknowledge[index].RRNO);
+                                txtQ4AckNo.Text = lstAcknowledge[index].RRNO;
                                 hdnQ4RRRNo.Value = lstAcknowledge[index].RRNO;
                                 txtQ4AckFiledDate.Text = lstAcknowledge[index].RRDate != Common.DefaultDate ? lstAcknowledge[index].RRDate.ToString("dd/MM/yyyy") : "";
                                 hdnQuarter4EreturnDate.Value = lstAcknowledge[index].EReturnGeneratedDate.ToString("dd/MM/yyyy");
-                                if (Convert.ToString(lstAcknowledge[index].RRNO) != "")
+                                if (lstAcknowledge[index].RRNO != "")
                                 {
                                     btnCorrQ4.Enabled = true;
                                 }
