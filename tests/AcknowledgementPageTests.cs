@@ -4,7 +4,7 @@ using Xunit;
 namespace Jalsano.Tests
 {
     /// <summary>
-    /// The page's jobs, run as a user runs them, on branch 1 (code B001) of 2016
+    /// What the page does, used as a user uses it, on branch 1 (code B001) of 2016
     /// </summary>
     [Collection("Site")]
     public class AcknowledgementPageTests
